@@ -67,7 +67,6 @@ namespace Scoria {
 			
 			tiles = new List<GameObject>();
 			for (int i=0;i<_boardWidth*_boardHeight;i++) {
-				_objectLayer.Add(null);
 				// Colour alternates with the index parity. Because the width is odd, each row
 				// starts on the opposite colour: tile 10 is black and tile 11 is white.
 				GameObject block = Instantiate(Resources.Load("Tiles/"+((i%2!=0)?"WhiteSquare":"BlackSquare")) as GameObject);
@@ -376,7 +375,7 @@ namespace Scoria {
 		}
 		
 		/// <summary>
-		/// Builds a text grid of the object layer, X for occupied and 0 for empty, one line per
+		/// Prints a text grid of the object layer, X for occupied and 0 for empty, one line per
 		/// board row.
 		/// </summary>
 		public void TextDisplayBoard()
@@ -388,6 +387,7 @@ namespace Scoria {
 					temp += '\n';
 				}
 			}
+			print(temp);
 		}
 		
 		/// <summary>

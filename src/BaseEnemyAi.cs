@@ -127,12 +127,9 @@ namespace Scoria
 				}
 			}
 
-			// -1 means no held card fits the chosen direction.
-			if (cardIndex != -1)
-			{
-				PlayCard(cardIndex);
-			}
-			else
+			// -1 means no held card fits the chosen direction. A card whose path the board refuses
+			// is not played either, and a card is wasted instead, so the turn still ends.
+			if (cardIndex == -1 || !PlayCard(cardIndex))
 			{
 				//get a card to discard
 				List<GameObject> cardList = _hand.GetComponent<CardSet>().cards;
@@ -151,7 +148,7 @@ namespace Scoria
 			}
 		}
 
-		void PlayCard(int cardNumber)
+		bool PlayCard(int cardNumber)
 		{
 			print ("Play Card!" + cardNumber);
 
@@ -167,11 +164,12 @@ namespace Scoria
 				case Card.CostType.attack:
 				{
 					// The card is discarded only if the board accepts its path from the current
-					// tile; otherwise the hand is unchanged.
+					// tile; otherwise the hand is unchanged and false is returned.
 					if (board.TestAttackVector(basePlayer.tileNumber, card.directionList) == true)
 					{
 						GameObject.Find("Board").GetComponent<Board>().AttackPiece(basePlayer, card.directionList);
 						DiscardCard(card.gameObject);
+						showExecute = true;
 					}
 					break;
 				}
@@ -182,10 +180,12 @@ namespace Scoria
 					{
 						GameObject.Find("Board").GetComponent<Board>().MovePiece(basePlayer, card.directionList);
 						DiscardCard(card.gameObject);
+						showExecute = true;
 					}
 					break;
 				}
 			}
+			return showExecute;
 		}
 
 		void DiscardCard(GameObject card)

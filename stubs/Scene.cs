@@ -176,7 +176,7 @@ namespace UnityEngine
 		{
 			_frame++;
 			List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-			foreach (GameObject go in objects.ToArray())
+			foreach (GameObject go in objects)
 				foreach (Component component in go.components)
 					if (component is MonoBehaviour behaviour && behaviour.awoken)
 						behaviours.Add(behaviour);
@@ -300,14 +300,22 @@ namespace UnityEngine
 			}
 		}
 
-		private static void Point(string command, string name)
+		/// <summary>
+		/// The active object of that name, or null after saying that there is none.
+		/// </summary>
+		private static GameObject Found(string name)
 		{
 			GameObject go = name == null ? null : GameObject.Find(name);
 			if (go == null)
-			{
 				Console.WriteLine("No active object named " + name);
+			return go;
+		}
+
+		private static void Point(string command, string name)
+		{
+			GameObject go = Found(name);
+			if (go == null)
 				return;
-			}
 			if (command == "click")
 			{
 				Scene.SendToAll(go, "OnMouseDown");
@@ -329,10 +337,8 @@ namespace UnityEngine
 						Show(go, 0);
 				return;
 			}
-			GameObject found = GameObject.Find(name);
-			if (found == null)
-				Console.WriteLine("No active object named " + name);
-			else
+			GameObject found = Found(name);
+			if (found != null)
 				Show(found, 0);
 		}
 

@@ -75,6 +75,7 @@ namespace Scoria {
 				// BASETILE_HEIGHT is negative, so rows run toward -z. Tile 23 is column 1, row 2,
 				// at (10, 0, -20).
 				block.transform.localPosition = new Vector3((i%_boardWidth)*GameData.BASETILE_WIDTH,0,((i/_boardWidth))*GameData.BASETILE_HEIGHT);
+				tiles.Add(block);
 			}
 			
 			// Create list of pieces
@@ -249,13 +250,15 @@ namespace Scoria {
 		
 		/// <summary>
 		/// GameObject.Find returns only one active "TestArea", and Destroy takes effect at the end
-		/// of the frame.
+		/// of the frame, so each one is made inactive first and all of them are cleared.
 		/// </summary>
 		public void ClearMovementVector()
 		{
 			GameObject go = GameObject.Find("TestArea");
-			if (go) {
+			while (go) {
+				go.SetActive(false);
 				Destroy(go);
+				go = GameObject.Find("TestArea");
 			}
 		}
 		

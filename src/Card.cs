@@ -72,8 +72,8 @@ namespace Scoria {
 			
 			BoxCollider bx = GetComponent<BoxCollider>();
 			// The collider copies the card mesh bounds, so a click anywhere on the card registers.
-			bx.center = cardGraphic.GetComponent<MeshFilter>().mesh.bounds.center;
-			bx.size = cardGraphic.GetComponent<MeshFilter>().mesh.bounds.size;
+			bx.center = cardGraphic.GetComponent<MeshFilter>().sharedMesh.bounds.center;
+			bx.size = cardGraphic.GetComponent<MeshFilter>().sharedMesh.bounds.size;
 			
 			 // Add the different tiles
 			 // needs a tile type number coordinates x and y.

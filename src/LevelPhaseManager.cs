@@ -146,8 +146,8 @@ namespace Scoria
 		public void OnPlayerTurnComplete(PlayerPhaseManager playerPhaseManager)
 		{
 			// Only the manager whose turn it is can end it, so a late or repeated report can't
-			// advance two turns.
-			if (_playerPhaseManagers[_currentPlayer] != playerPhaseManager)
+			// advance two turns, nor one that comes after the round's last turn.
+			if (_currentPlayer > _playerPhaseManagers.Count - 1 || _playerPhaseManagers[_currentPlayer] != playerPhaseManager)
 				return;
 
 			if (!gameActive)

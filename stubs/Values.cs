@@ -102,7 +102,7 @@ namespace UnityEngine
 
 	public class MeshFilter : Component
 	{
-		public Mesh mesh = new Mesh();
+		public Mesh sharedMesh = new Mesh();
 	}
 
 	public class BoxCollider : Component

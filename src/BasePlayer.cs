@@ -157,9 +157,6 @@ namespace Scoria
 
 			//the current position
 			Vector3 currentPosition = transform.localPosition;
-			currentPosition = new Vector3(transform.localPosition.x,
-			                              transform.localPosition.y,
-			                              transform.localPosition.z);
 
 			//set up control points
 			Vector3[] controlPoints = new Vector3[tilePaths.Length * 3];

@@ -293,7 +293,7 @@ namespace Scoria {
 				}
 				
 				// Activate the weapon
-				iTween.RotateTo(player.weapon.gameObject,iTween.Hash("z",-90f,"time",0.3f));
+				iTween.RotateTo(player.weapon,iTween.Hash("z",-90f,"time",0.3f));
 				
 				// Normal desltas
 				newPosition += (int)(attackDirections[i].x+ (attackDirections[i].y*_boardWidth));
@@ -311,7 +311,7 @@ namespace Scoria {
 					iTween.MoveTo(capturedPiece,iTween.Hash("y",tileHeight,"time",0.15f,"delay",0.45f));
 						
 					// Level is told at once, before the animations play.
-					GameObject.Find("Level").gameObject.GetComponent<Level>().OnPieceAttacked(capturedPiece);
+					GameObject.Find("Level").GetComponent<Level>().OnPieceAttacked(capturedPiece);
 					
 					break;
 				}
@@ -407,7 +407,7 @@ namespace Scoria {
 			print (_currentPlayer);
 			print (_currentPlayer.weapon);
 			// Let the controller know we finished
-			iTween.RotateTo(_currentPlayer.weapon.gameObject,iTween.Hash("z",0f,"time",0.3f));
+			iTween.RotateTo(_currentPlayer.weapon,iTween.Hash("z",0f,"time",0.3f));
 			TextDisplayBoard();
 			_currentPlayer.gameObject.GetComponent<Controller>().OnActionComplete();
 		}

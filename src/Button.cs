@@ -48,7 +48,7 @@ namespace Scoria
 		{
 			if (_disabled)
 				return;
-			rolloverButton.gameObject.SetActive(true);
+			rolloverButton.SetActive(true);
 			standardButton.SetActive(false);
 		}
 
@@ -56,7 +56,7 @@ namespace Scoria
 		{
 			if (_disabled)
 				return;
-			rolloverButton.gameObject.SetActive(false);
+			rolloverButton.SetActive(false);
 			standardButton.SetActive(true);
 		}
 	}

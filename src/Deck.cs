@@ -145,7 +145,7 @@ namespace Scoria {
 				cardSet.transform.localScale = new Vector3(1.15f,1.15f,1.15f);
 			} else {
 				// hide them
-				cardSet.gameObject.SetActive(false);
+				cardSet.SetActive(false);
 			}
 			
 			// Take any empty spaces off the hand

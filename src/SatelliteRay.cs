@@ -38,7 +38,7 @@ namespace Scoria
 			for (int i = 0; i < NumberOfTargets; i++)
 			{
 				// instantiate a new target
-				GameObject newTarget = Instantiate(Resources.Load("Tiles/Target") as GameObject) as GameObject;
+				GameObject newTarget = Instantiate(Resources.Load("Tiles/Target") as GameObject);
 				newTarget.name = "Target" + i;
 
 				// Tiles are drawn independently, so two targets can land on the same tile and that
@@ -85,7 +85,7 @@ namespace Scoria
 				base.FireSuperWeapon();
 				return;
 			}
-			GameObject explosion = Instantiate(Resources.Load("Prefabs/Explosion") as GameObject) as GameObject;
+			GameObject explosion = Instantiate(Resources.Load("Prefabs/Explosion") as GameObject);
 			explosion.transform.position = targets[0].transform.position;
 			// Explosions are parented to the holder so destroying it at the end removes them too.
 			explosion.transform.parent = GameObject.Find("TargetHolder").transform;
@@ -96,7 +96,7 @@ namespace Scoria
 			_audioSource.PlayOneShot(explosionSound);
 			iTween.ScaleTo(explosion, iTween.Hash("x", 2, "y", 2, "z", 2, "time", 1.0f));
 
-			iTween.ScaleTo(targets[0].gameObject, iTween.Hash("x", 2.0f, "z", 2.0f, "time", 1.0f, "delay", 0.2f));
+			iTween.ScaleTo(targets[0], iTween.Hash("x", 2.0f, "z", 2.0f, "time", 1.0f, "delay", 0.2f));
 
 			// Tile index is row-major over boardWidth * boardHeight, matching the range used when
 			// arming.

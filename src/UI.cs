@@ -70,7 +70,7 @@ namespace Scoria
 		public void EndGame(BasePlayer playerScript)
 		{
 			print("Player died somewhere");
-			_endScreen = Instantiate(Resources.Load("UI/GameOverScreen") as GameObject) as GameObject;
+			_endScreen = Instantiate(Resources.Load("UI/GameOverScreen") as GameObject);
 
 			_endScreen.name = "EndScreen";
 
@@ -79,12 +79,12 @@ namespace Scoria
 			if (playerScript.type == BasePlayer.PlayerType.computer)
 			{
 				Transform _textMesh = _endScreen.transform.Find("WinnerText");
-				_textMesh.localPosition = new Vector3(-15, _textMesh.transform.localPosition.y, _textMesh.transform.localPosition.z);
+				_textMesh.localPosition = new Vector3(-15, _textMesh.localPosition.y, _textMesh.localPosition.z);
 			}
 			else
 			{
 				Transform _textMesh = _endScreen.transform.Find("WinnerText");
-				_textMesh.localPosition = new Vector3(70, _textMesh.transform.localPosition.y, _textMesh.transform.localPosition.z);
+				_textMesh.localPosition = new Vector3(70, _textMesh.localPosition.y, _textMesh.localPosition.z);
 			}
 
 			// Hidden for 2 seconds, then shown and slid in from above over 5 seconds.

@@ -333,33 +333,33 @@ namespace Scoria {
 		public void MovePiece(BasePlayer player, Vector2[] moveDirections)
 		{
 			ClearMovementVector();
-			GameObject m_piece = player.piece;
+			GameObject pieceMesh = player.piece;
 			_objectLayer[player.tileNumber] = null;
 			_currentPlayer = player;
 			// Find the destination tile
 			int newPosition = player.tileNumber;
-			Vector3 currentPosition = new Vector3(m_piece.transform.position.x,m_piece.transform.position.y,m_piece.transform.position.z);
+			Vector3 currentPosition = pieceMesh.transform.position;
 			for (int i=0;i<moveDirections.Length;i++) {
 				currentPosition.x += moveDirections[i].x*GameData.BASETILE_WIDTH;
 				currentPosition.z += moveDirections[i].y*GameData.BASETILE_HEIGHT;
 
 				
 				// Animate the piece
-				iTween.MoveTo(m_piece,iTween.Hash("x",currentPosition.x,"z",currentPosition.z,"time",0.25f,"delay",0.5f*i));
+				iTween.MoveTo(pieceMesh,iTween.Hash("x",currentPosition.x,"z",currentPosition.z,"time",0.25f,"delay",0.5f*i));
 				Invoke("PlayWalkSound",0.5f*i);
 				
 				// rotate toward new direction
 				if (moveDirections[i].x !=moveDirections[i].y) {
 					if (moveDirections[i].x == 1) {
-						iTween.RotateTo(m_piece,iTween.Hash("y",-90f,"time",0.1f,"delay",0.5f*i));
+						iTween.RotateTo(pieceMesh,iTween.Hash("y",-90f,"time",0.1f,"delay",0.5f*i));
 					} else if (moveDirections[i].x == -1) {
-						iTween.RotateTo(m_piece,iTween.Hash("y",90f,"time",0.1f,"delay",0.5f*i));
+						iTween.RotateTo(pieceMesh,iTween.Hash("y",90f,"time",0.1f,"delay",0.5f*i));
 					}
 					
 					if (moveDirections[i].y == 1) {
-						iTween.RotateTo(m_piece,iTween.Hash("y",0f,"time",0.1f,"delay",0.5f*i));
+						iTween.RotateTo(pieceMesh,iTween.Hash("y",0f,"time",0.1f,"delay",0.5f*i));
 					} else if (moveDirections[i].y == -1) {
-						iTween.RotateTo(m_piece,iTween.Hash("y",0f+180f,"time",0.1f,"delay",0.5f*i));
+						iTween.RotateTo(pieceMesh,iTween.Hash("y",180f,"time",0.1f,"delay",0.5f*i));
 					}
 				}
 				

@@ -43,40 +43,40 @@ namespace Scoria
 
 			players = new List<GameObject>();
 
-			GameObject piece = new GameObject("Player1");
-			piece.AddComponent<BasePlayer>();
-			piece.transform.parent = this.transform;
+			GameObject player1 = new GameObject("Player1");
+			player1.AddComponent<BasePlayer>();
+			player1.transform.parent = this.transform;
 		
-			piece.GetComponent<BasePlayer>().tileNumber = GameData.PLAYER1_STARTTILE;
-			piece.GetComponent<BasePlayer>().type = BasePlayer.PlayerType.human;
-			piece.tag = "Player";
-			_board.AddPlayer(piece);
+			player1.GetComponent<BasePlayer>().tileNumber = GameData.PLAYER1_STARTTILE;
+			player1.GetComponent<BasePlayer>().type = BasePlayer.PlayerType.human;
+			player1.tag = "Player";
+			_board.AddPlayer(player1);
 			// The piece property is only assigned through its setter, so this line relies on it
 			// being set by the time AddPlayer returns; keep it after AddPlayer.
-			piece.GetComponent<BasePlayer>().piece.transform.rotation = GameData.PLAYER1_STARTROTATION;
+			player1.GetComponent<BasePlayer>().piece.transform.rotation = GameData.PLAYER1_STARTROTATION;
 
-			piece.AddComponent<HumanController>();
+			player1.AddComponent<HumanController>();
 
-			_ui.AddPlayer(piece);
+			_ui.AddPlayer(player1);
 
-			GameObject piece3 = new GameObject("Player2");
-			piece3.AddComponent<BasePlayer>();
-			piece3.transform.parent = this.transform;
+			GameObject player2 = new GameObject("Player2");
+			player2.AddComponent<BasePlayer>();
+			player2.transform.parent = this.transform;
 		
-			piece3.GetComponent<BasePlayer>().tileNumber = GameData.PLAYER2_STARTTILE;
-			piece3.GetComponent<BasePlayer>().type = BasePlayer.PlayerType.computer;
-			piece3.tag = "Player";
+			player2.GetComponent<BasePlayer>().tileNumber = GameData.PLAYER2_STARTTILE;
+			player2.GetComponent<BasePlayer>().type = BasePlayer.PlayerType.computer;
+			player2.tag = "Player";
 		
-			_board.AddPlayer(piece3);
+			_board.AddPlayer(player2);
 
-			_ui.AddPlayer(piece3);
+			_ui.AddPlayer(player2);
 
-			piece3.AddComponent<BaseEnemyAi>();
+			player2.AddComponent<BaseEnemyAi>();
 
 			// Players are handed to the phase manager in this order, so the human always takes the
 			// first turn of each round.
-			players.Add(piece);
-			players.Add(piece3);
+			players.Add(player1);
+			players.Add(player2);
 
 			// Delaying the start lets every component's Start run first, and both controllers must
 			// exist before LevelPhaseManager.AddPlayer looks them up.

@@ -49,11 +49,12 @@ namespace Scoria
 			if (enemy != null)
 			{
 				// Tiles are numbered row by row, 11 per row: tile 25 is column 3, row 2.
-				int enemyTileX = enemy.GetComponent<BasePlayer>().tileNumber % 11;
-				int enemyTileY = enemy.GetComponent<BasePlayer>().tileNumber / 11;
+				int boardWidth = GameObject.Find("Board").GetComponent<Board>().boardWidth;
+				int enemyTileX = enemy.GetComponent<BasePlayer>().tileNumber % boardWidth;
+				int enemyTileY = enemy.GetComponent<BasePlayer>().tileNumber / boardWidth;
 
-				int tileX = player.tileNumber % 11;
-				int tileY = player.tileNumber / 11;
+				int tileX = player.tileNumber % boardWidth;
+				int tileY = player.tileNumber / boardWidth;
 
 				//check if we're on top of each other
 				if ((tileX == enemyTileX) && (tileY == enemyTileY - 1))
@@ -158,7 +159,7 @@ namespace Scoria
 
 			BasePlayer basePlayer = GetComponent<BasePlayer>();
 
-			bool showExecute = false;
+			bool played = false;
 			switch (card.costType)
 			{
 				case Card.CostType.attack:
@@ -169,7 +170,7 @@ namespace Scoria
 					{
 						GameObject.Find("Board").GetComponent<Board>().AttackPiece(basePlayer, card.directionList);
 						DiscardCard(card.gameObject);
-						showExecute = true;
+						played = true;
 					}
 					break;
 				}
@@ -180,12 +181,12 @@ namespace Scoria
 					{
 						GameObject.Find("Board").GetComponent<Board>().MovePiece(basePlayer, card.directionList);
 						DiscardCard(card.gameObject);
-						showExecute = true;
+						played = true;
 					}
 					break;
 				}
 			}
-			return showExecute;
+			return played;
 		}
 
 		void DiscardCard(GameObject card)
